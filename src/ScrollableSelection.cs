@@ -1,0 +1,91 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class InspectorButtonsEvent
+{
+    public Button.ButtonClickedEvent action;
+}
+
+public class SelectablePanelData
+{
+    public SelectableInfo[] info;
+}
+
+/// <summary>
+/// Non-generic carousel of ModalSelectablePanel items, refreshed by ID.
+/// </summary>
+public class ScrollableSelection : MonoBehaviour
+{
+    public Action<ScrollableSelection> onEnabled;
+    public SnapToScrollable scrollablePanel;
+    public GameObject buttonPrefab;
+    public InspectorButtonsEvent[] actions;
+
+    protected bool initialized = false;
+    public ModalSelectablePanel[] instantiatedItems;
+
+    public void Initialize(SelectablePanelData data)
+    {
+        instantiatedItems = new ModalSelectablePanel[data.info.Length];
+        for (int i = 0; i < data.info.Length; i++)
+        {
+            var details = new SelectableDetails();
+
+            details.info = data.info[i];
+            // actions needs at least as many entries as data.info.
+            details.action = actions[i].action;
+
+            GameObject instantiatedItem = Instantiate(buttonPrefab);
+            instantiatedItem.transform.SetParent(scrollablePanel.transform, false);
+            instantiatedItems[i] = instantiatedItem.GetComponent<ModalSelectablePanel>();
+            instantiatedItems[i].Initialize(details);
+        }
+        initialized = true;
+    }
+
+    void OnEnable()
+    {
+        if (!this.initialized)
+        {
+            return;
+        }
+        if (this.onEnabled != null)
+        {
+            this.onEnabled(this);
+        }
+    }
+
+    /// <summary>
+    /// Items past selectableStatus.Length are hidden; the array must not be null.
+    /// </summary>
+    public void UpdateSelection(SelectableStatus[] selectableStatus, int targetObjectOnEnable = 0)
+    {
+        scrollablePanel.TargetObjectOnEnable = targetObjectOnEnable;
+        for (int i = 0; i < instantiatedItems.Length; i++)
+        {
+            if (i < selectableStatus.Length)
+            {
+                instantiatedItems[i].gameObject.SetActive(true);
+                this.UpdateItem(selectableStatus[i]);
+            }
+            else
+            {
+                instantiatedItems[i].gameObject.SetActive(false);
+            }
+        }
+    }
+
+    protected void UpdateItem(SelectableStatus status)
+    {
+        ModalSelectablePanel panel = GetPanel(status.ID);
+        panel.UpdatePanel(status);
+    }
+
+    public ModalSelectablePanel GetPanel(string ID)
+    {
+        // Returns null for an unknown ID, which makes UpdateItem throw.
+        return Array.Find(instantiatedItems, x => x.ID == ID);
+    }
+}
