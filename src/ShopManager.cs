@@ -2,7 +2,6 @@ using UnityEngine;
 
 using TORRORIX.InApp;
 using TORRORIX.UI;
-using TORRORIX.UI.CanvasNavigation;
 
 public class ShopManager : Singleton<ShopManager>
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
 
-using TORRORIX.UI.CanvasNavigation;
 using TORRORIX.Data;
 
 namespace TORRORIX.InApp

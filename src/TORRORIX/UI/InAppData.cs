@@ -1,5 +1,4 @@
 using UnityEngine;
-using TORRORIX.Purchasing;
 using TORRORIX.UI;
 
 namespace TORRORIX.UI

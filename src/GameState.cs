@@ -1,0 +1,6 @@
+public enum GameState
+{
+	Play,
+	Pause,
+	Menu,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ICanTakeDamage
+{
+    void TakeDamage(int amount, Vector3 damagePoint);
+}

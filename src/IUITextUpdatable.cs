@@ -1,0 +1,4 @@
+public interface IUITextUpdatable
+{
+    void UpdateText(string newText);
+}

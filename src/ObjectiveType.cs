@@ -1,0 +1,5 @@
+public enum ObjectiveType
+{
+	Hit,
+	Kill,
+}

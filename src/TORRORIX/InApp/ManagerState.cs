@@ -1,0 +1,9 @@
+namespace TORRORIX.InApp
+{
+    public enum ManagerState
+    {
+        Initializing,
+        Initialized,
+        Failed,
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORRORIX.UI
+{
+    public interface IIdentificated
+    {
+        string ID { get; }
+    }
+}

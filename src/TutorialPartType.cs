@@ -1,0 +1,9 @@
+/// <summary>
+/// Which part of a tutorial step a TutorialContainer anchors.
+/// </summary>
+public enum TutorialPartType
+{
+	Text,
+	Background,
+	Icon,
+}

@@ -1,0 +1,6 @@
+public enum WeaponType
+{
+	Javelin,
+	Knife,
+	Axe,
+}
