@@ -90,7 +90,7 @@ public class AIMovingController : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-       
+        UpdateAnimator();
 	}
 
     private void UpdateAnimator() {

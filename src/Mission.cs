@@ -110,6 +110,7 @@ public class Mission : MonoBehaviour {
                         Messenger.AddListener("TIME_IS_UP", OnTimeIsUp);
                         break;
                     case MissionType.LimitWeapons:
+                        Messenger.AddListener("WEAPON_IS_UP", OnWeaponIsUp);
                         break;
                 }
             }
@@ -135,6 +136,7 @@ public class Mission : MonoBehaviour {
                         Messenger.RemoveListener("TIME_IS_UP", OnTimeIsUp);
                         break;
                     case MissionType.LimitWeapons:
+                        Messenger.RemoveListener("WEAPON_IS_UP", OnWeaponIsUp);
                         break;
                 }
             }

@@ -109,7 +109,7 @@ public class ShopManager : Singleton<ShopManager>
         for (int i = 0; i < bonuses.Length; i++)
         {
             bonuses[i] = new PurchasableItem();
-            bonuses[i].data = shopInfo.items[i];
+            bonuses[i].data = shopInfo.bonuses[i];
             bonuses[i].purchased = false;
         }
     }
@@ -180,6 +180,7 @@ public class ShopManager : Singleton<ShopManager>
 
     public void PurchaseMoney(int amount)
     {
+        AddScore(amount);
     }
 
     public void PurchaseInApp(string inAppId)
