@@ -316,8 +316,8 @@ namespace UnityEngine
                     foreach (Component c in t.gameObject.components.Where(c => !(c is Transform)))
                     {
                         Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                        if (c is Behaviour b) ((Behaviour)cc).enabled = b.enabled;
                         copy.Attach(cc);
+                        if (c is Behaviour b) ((Behaviour)cc).enabled = b.enabled;
                         map[c] = cc;
                     }
                 }
