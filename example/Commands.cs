@@ -14,6 +14,7 @@ public static class Commands
     /// <summary>Registers the scenes, loads Menu and runs the frames until it shows.</summary>
     public static void Start()
     {
+        struck.Clear();
         Scenes.Register();
         SceneManager.LoadScene("Menu");
         EngineHost.Frame();
@@ -62,12 +63,17 @@ public static class Commands
         else button.onClick.Invoke();
     }
 
+    /// <summary>Thrown weapons that have struck something; one that glanced off keeps falling.</summary>
+    private static readonly HashSet<Weapon> struck = new HashSet<Weapon>();
+
     /// <summary>The flying weapon strikes the collider name; a weak point's trigger comes first, then the
     /// collider that carries it.</summary>
     private static void Hit(string name)
     {
-        Weapon weapon = Ordered<Weapon>().LastOrDefault(w => !w.Rb2D.isKinematic);
+        struck.RemoveWhere(w => !w || w.Rb2D.isKinematic);
+        Weapon weapon = Ordered<Weapon>().FirstOrDefault(w => !w.Rb2D.isKinematic && !struck.Contains(w));
         if (weapon == null) { Console.WriteLine("no weapon is flying"); return; }
+        struck.Add(weapon);
         Collider2D collider = Nearest(name, weapon.transform.position)?.GetComponent<Collider2D>();
         if (collider == null) { Console.WriteLine("nothing named " + name); return; }
         if (collider.CompareTag("Weak Point"))
