@@ -51,7 +51,7 @@ public class WorldPartsTests : WorldTest
         Run("press Move Back", "wait 3");
         Transform camera = Camera.main.transform;
         Transform hunter = UnityEngine.Object.FindObjectOfType<HunterController>().transform;
-        Assert.True(camera.position.x < -5f, "camera at " + camera.position);
+        Assert.True(camera.position.x < -5f);
         Run("release Move Back", "wait 9");
         Assert.Equal(hunter.position.x, camera.position.x, 1);
         Assert.Equal(-10f, camera.position.z, 3);

@@ -226,7 +226,7 @@ namespace UnityEngine
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
-        /// <summary>Sends Application.Quit's OnApplicationQuit, and SendMessage's calls.</summary>
+        /// <summary>Sends message to every live behaviour that has awoken, as Application.Quit does.</summary>
         internal static void BroadcastAll(string message, object argument)
         {
             foreach (Behaviour b in LiveComponents<Behaviour>()) if (b.awoken) Send(b, message, argument);
