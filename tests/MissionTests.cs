@@ -172,6 +172,8 @@ public class MissionTests : WorldTest
         Assert.Contains("text Time Count: 28", Screen());
         Run("wait 30");
         Assert.Contains("text Message: fail", Screen());
+        Run("wait 1.1", "click Restart", "wait 0.1");
+        Assert.Contains("text Question: You have limited in time", Screen());
     }
 
     [Fact]

@@ -82,8 +82,10 @@ public class RulesTests : WorldTest
         ads.adRestrict = 0;
         ads.ShowInterstitial(0.5f);
         Run("wait 0.6");
+        GUIManager.Instance.winFailPanel.HideButtons();
         ads.ShowInterstitial(0.5f);
         Assert.Equal(new[] { 1, 1 }, new[] { closed, refused });
+        Assert.True(GUIManager.Instance.winFailPanel.buttonsPanel.activeSelf);
 
         Run("wait 1.1");
         ads.ShowInterstitial(0f);
