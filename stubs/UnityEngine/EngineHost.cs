@@ -27,7 +27,7 @@ namespace UnityEngine
 
         /// <summary>Exceptions thrown by the game's messages; like Unity, they are logged and play goes on.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount { get; private set; }
 
         /// <summary>Destroys every object (OnDisable, OnDestroy) and starts an empty world.</summary>
         public static void Reset()
