@@ -56,10 +56,13 @@ public class MenuTests : WorldTest
     public void LevelCardsFocusTheHighestOpenLevelAndStartTheGame()
     {
         Start();
-        Unlock(1, 1);
-        Run("click Play", "click Chapter 2");
+        PlayTutorialLevel();
+        Throw();
+        Run("hit Head", "wait 3", "click Menu", "wait 1", "click Chapter 2");
 
-        Assert.Contains("button Level 3 (locked) [lock]", Screen());
+        string[] screen = Screen();
+        Assert.Contains("button Level 2", screen);
+        Assert.Contains("button Level 3 (locked) [lock]", screen);
         Assert.Equal(1, GUIManager.Instance.levelSelection.scrollablePanel.TargetObjectOnEnable);
         Run("click Level 2", "wait 0.1");
         Assert.Equal("Timed Hunt", MissionController.Instance.mission.name);

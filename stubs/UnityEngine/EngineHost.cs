@@ -155,10 +155,10 @@ namespace UnityEngine
 
         private static void SleepObject(GameObject go)
         {
-            if (!go.activeSelf && go.components.OfType<Behaviour>().All(b => !b.enableSent)) return;
             foreach (Behaviour b in go.components.OfType<Behaviour>().ToList()) Disable(b);
             StopCoroutines(c => c.owner.gameObject == go);
-            foreach (Transform child in go.transform.children.ToList()) SleepObject(child.gameObject);
+            foreach (Transform child in go.transform.children.ToList())
+                if (child.gameObject.activeSelf) SleepObject(child.gameObject);
         }
 
         private static void Disable(Behaviour b)
