@@ -97,7 +97,7 @@ public static class Commands
         else trigger.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
     }
 
-    /// <summary>Prints every active text, button (with its lock and check marks), slider and popup.</summary>
+    /// <summary>Prints every active text, button (with its lock and check marks), slider, popup and playing sound.</summary>
     private static void Screen()
     {
         foreach (GameObject go in Ordered())
@@ -111,6 +111,8 @@ public static class Commands
                 Console.WriteLine("slider " + go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
             else if (go.GetComponent<TextMesh>() is TextMesh popup)
                 Console.WriteLine("popup " + popup.text);
+            else if (go.GetComponent<AudioSource>() is AudioSource source && source.isPlaying)
+                Console.WriteLine("sound " + source.clip.name);
         }
     }
 

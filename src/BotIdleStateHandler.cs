@@ -18,6 +18,7 @@ public class BotIdleStateHandler : BaseFSMStateHandler
         if (player != null && Vector2.SqrMagnitude(transform.position - player.transform.position) < StartChasingDistance * StartChasingDistance)
         {
             StopEnteredSound();
+            StopAllCoroutines();
             GetComponent<AnimatorControllerMediator>().HandleTrigger("ToChasing");
             enabled = false;
             GetComponent<BotChasingStateHandler>().enabled = true;

@@ -23,6 +23,7 @@ public class WorldPartsTests : WorldTest
         Assert.True(bear.GetComponent<BotChasingStateHandler>().enabled);
         Assert.True(animator.GetBool("Attack"));
         Assert.True(bear.transform.position.x < startX);
+        Assert.Equal(new[] { "Bear Chasing" }, bear.GetComponentsInChildren<AudioSource>().Where(s => s.isPlaying).Select(s => s.clip.name));
     }
 
     [Fact]
