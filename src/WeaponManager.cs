@@ -51,6 +51,7 @@ public class WeaponManager : Singleton<WeaponManager>
     public override void Reset()
     {
         StopAllCoroutines();
+        trackInvisibleWeapon = false;
 
         flyingWeapons.Clear();
 

@@ -56,6 +56,19 @@ public class MissionTests : WorldTest
     }
 
     [Fact]
+    public void AWeaponThatStrikesNothingIsClearedOnceFarAwayAfterARestartToo()
+    {
+        Start();
+        PlayTutorialLevel();
+        Run("key R", "wait 1", "click OK", "click OK");
+        Weapon thrown = Object.FindObjectOfType<HunterController>().weapon;
+        Throw();
+        Assert.True(thrown.gameObject.activeSelf);
+        Run("wait 9");
+        Assert.False(thrown.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void AHeadHitDealsTripleDamageWithTheStreakBonusAndKillsTheRival()
     {
         Start();
