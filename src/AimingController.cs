@@ -60,7 +60,7 @@ public class AimingController : SingletonDestroyable<AimingController> {
         Vector2[] trajectoryPoints;
 
         // Spacing is divided by gravityScale: spacing 2 with scale 0.5 gives 4.
-        PhysicAngleHorizon.TrajectoryPoints(startOffset, startVelocity, startAngle, numberTrajectoryPoints, this.frequenceOfPoints / gravityScale, gravity * gravityScale, out trajectoryPoints);
+        PhysicAngleHorizon.TrajectoryPoints(startOffset, startVelocity, startAngle, numberTrajectoryPoints, frequenceOfPoints / gravityScale, gravity * gravityScale, out trajectoryPoints);
 
         // Assumes the returned array is no longer than the pool of point transforms.
         for (int i = 0; i < trajectoryPoints.Length; i++) {

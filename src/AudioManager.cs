@@ -474,6 +474,7 @@ public class AudioManager : Singleton<AudioManager>
         audioSource.loop = enableLoop;
         audioSource.volume = volume;
         audioSource.pitch = pitch;
+        audioSource.spatialBlend = spatialBlend;
         audioSource.outputAudioMixerGroup = mainAudioMixer.FindMatchingGroups(mixerGroup)[0];
         return audioSource;
     }

@@ -31,6 +31,7 @@ public class BaseFSMStateHandler : MonoBehaviour {
     public void StopEnteredSound() {
         if (stateClip.clip != null) {
             GenerateAudiokey();
+            StopAllCoroutines();
             Singleton<AudioManager>.Instance.StopSoundClip(audioKey);
         }
         

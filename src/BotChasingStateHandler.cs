@@ -18,7 +18,6 @@ public class BotChasingStateHandler : BaseFSMStateHandler
         if (player == null || Vector2.SqrMagnitude(transform.position - player.transform.position) >= StartChasingDistance * StartChasingDistance)
         {
             StopEnteredSound();
-            StopAllCoroutines();
             GetComponent<AnimatorControllerMediator>().HandleTrigger("ToIdle");
             enabled = false;
             GetComponent<BotIdleStateHandler>().enabled = true;

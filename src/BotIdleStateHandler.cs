@@ -18,7 +18,6 @@ public class BotIdleStateHandler : BaseFSMStateHandler
         if (player != null && Vector2.SqrMagnitude(transform.position - player.transform.position) < StartChasingDistance * StartChasingDistance)
         {
             StopEnteredSound();
-            StopAllCoroutines();
             GetComponent<AnimatorControllerMediator>().HandleTrigger("ToChasing");
             enabled = false;
             GetComponent<BotChasingStateHandler>().enabled = true;

@@ -99,6 +99,11 @@ public class DataManager : Singleton<DataManager>
         }
         catch (System.Exception)
         {
+            // An existing file that could not be read is kept beside the defaults, not written over.
+            string filePath = System.IO.Path.Combine(Application.persistentDataPath, fileNameForSavings);
+            if (System.IO.File.Exists(filePath))
+                System.IO.File.Copy(filePath, filePath + ".bak", true);
+
             // Builds defaults and writes them at once, so the next launch finds a readable file.
             CreateInitialPlayerData();
             SavePlayerData();

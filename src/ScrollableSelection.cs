@@ -58,21 +58,18 @@ public class ScrollableSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Items past selectableStatus.Length are hidden; the array must not be null.
+    /// Items whose ID no status carries are hidden; the array must not be null.
     /// </summary>
     public void UpdateSelection(SelectableStatus[] selectableStatus, int targetObjectOnEnable = 0)
     {
         scrollablePanel.TargetObjectOnEnable = targetObjectOnEnable;
         for (int i = 0; i < instantiatedItems.Length; i++)
         {
+            string id = instantiatedItems[i].ID;
+            instantiatedItems[i].gameObject.SetActive(Array.Exists(selectableStatus, x => x.ID == id));
             if (i < selectableStatus.Length)
             {
-                instantiatedItems[i].gameObject.SetActive(true);
                 this.UpdateItem(selectableStatus[i]);
-            }
-            else
-            {
-                instantiatedItems[i].gameObject.SetActive(false);
             }
         }
     }

@@ -19,6 +19,7 @@ public class Timer : SingletonDestroyable<Timer> {
 	}
 
 	public void StartCountDown(float time) {  
+		if (countDownRoutine != null) StopCoroutine (countDownRoutine);
 		rest = time;
 		countDownRoutine = StartCoroutine (CountDown ());
 	}

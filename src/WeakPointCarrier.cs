@@ -18,7 +18,7 @@ public class WeakPointCarrier : MonoBehaviour
 
     /// <summary>
     /// Listeners must be added before points are chosen so that no hit is missed. With amount 0,
-    /// death is allowed at once.
+    /// or no point left to choose, death is allowed at once.
     /// </summary>
     public void Activate(int amount, float scale)
     {
@@ -26,6 +26,7 @@ public class WeakPointCarrier : MonoBehaviour
         healthController = GetComponent<HealthController>();
         healthController.IgnoreDeath = amount > 0;
         ChoosePoints(amount, scale);
+        CheckPoints();
     }
 
     private void AddListeners()

@@ -283,6 +283,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 		model.localPosition = modelPos;
 		model.localRotation = modelRot;
 		Layer("Weapon");
+		RendererLayer(rendererStartLayer);
 		hittedObject = null;
 		transform.SetParent(null);
 		// Also cancels a pending NonInteractable layer change and any flight coroutine.

@@ -176,6 +176,7 @@ public class WeaponManager : Singleton<WeaponManager>
             };
 
             weapons.Add(itemsInfo[i].ID, weapon);
+            mapIdWeapon.Add(itemsInfo[i].ID, itemsInfo[i].prefab);
         }
     }
 
@@ -184,7 +185,7 @@ public class WeaponManager : Singleton<WeaponManager>
         if (!mapIdWeapon.ContainsKey(id))
             return;
 
-        Singleton<ShopManager>.Instance.selected.data.ID = id;
+        Singleton<ShopManager>.Instance.Select(id);
     }
 
     private IEnumerator<WaitForSeconds> CR_GiveDelay(ICanHandleWeapon weaponTaker, float secondsDelay)

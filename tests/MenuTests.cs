@@ -50,6 +50,10 @@ public class MenuTests : WorldTest
 
         Assert.Equal("2", GameManager.Instance.CurrentMode);
         Assert.Contains("button Level 1", Screen());
+
+        GUIManager.Instance.storySelection.UpdateSelection(new[] { new TORRORIX.UI.StoryUIStatus { ID = "3" } });
+        Assert.False(GUIManager.Instance.storySelection.GetComponent("1").gameObject.activeSelf);
+        Assert.True(GUIManager.Instance.storySelection.GetComponent("3").gameObject.activeSelf);
     }
 
     [Fact]
@@ -84,6 +88,11 @@ public class MenuTests : WorldTest
         Assert.Contains("button Knife / 15 [selected]", Screen());
         Run("click Spear");
         Assert.Contains("button Spear / 10 [selected]", Screen());
+
+        WeaponManager.Instance.Select("knife");
+        WeaponManager.Instance.Select("axe");
+        Assert.Equal("knife", ShopManager.Instance.selected.data.ID);
+        Assert.Equal(new[] { "spear", "knife", "axe" }, ShopManager.Instance.items.Select(i => i.data.ID));
     }
 
     [Fact]
@@ -172,10 +181,11 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
-    public void AnUnreadableSaveFallsBackToTheDefaultsAndIsRewritten()
+    public void AnUnreadableSaveFallsBackToTheDefaultsAndIsRewrittenKeepingTheOldFileAside()
     {
         File.WriteAllText(Path.Combine(dataPath, "Data.dat"), "not a save");
         Start();
+        Assert.Equal("not a save", File.ReadAllText(Path.Combine(dataPath, "Data.dat.bak")));
         Assert.Equal(100, ShopManager.Instance.Score);
         Assert.True(DataSerializer.ReadBinaryFile<System.Collections.Generic.Dictionary<string, object>>(Path.Combine(dataPath, "Data.dat")).ContainsKey("Score"));
     }

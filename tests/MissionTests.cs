@@ -46,6 +46,8 @@ public class MissionTests : WorldTest
         Weapon held = hunter.weapon;
         Run("press Fire", "pointer -0.8 -0.6", "wait 0.1");
         Assert.Equal(20, Object.FindObjectsOfType<SpriteRenderer>().Count(r => r.name == "Trajectory Dot(Clone)"));
+        Transform dots = AimingController.Instance.transform;
+        Assert.Equal(1f / held.Rb2D.gravityScale, dots.GetChild(1).position.x - dots.GetChild(0).position.x, 3);
 
         Run("release Fire", "wait 1.2");
         Assert.False(held.Rb2D.isKinematic);
@@ -89,12 +91,7 @@ public class MissionTests : WorldTest
     [Fact]
     public void TheRivalSurvivesAtZeroHealthUntilItsWeakPointsAreHit()
     {
-        Start();
-        Unlock(1, 2);
-        Play("Chapter 2", "Level 3");
-        Run("click OK");
-        HealthController bear = Named("Bear").GetComponent<HealthController>();
-        string[] points = Object.FindObjectsOfType<WeakPoint>().Select(p => p.name).ToArray();
+        HealthController bear = PlayWeakPointsLevel(out string[] points);
         Assert.Equal(2, points.Length);
         Throw();
         Run("hit Head");
@@ -110,6 +107,33 @@ public class MissionTests : WorldTest
         Assert.True(bear.IsDead);
         Run("wait 2");
         Assert.Contains("text Message: win", Screen());
+    }
+
+    [Fact]
+    public void ARivalWhoseWeakPointsAreAllHitDiesEvenIfActivatedAgain()
+    {
+        HealthController bear = PlayWeakPointsLevel(out string[] points);
+        Throw();
+        Run("hit " + points[0]);
+        Throw();
+        Run("hit Ground");
+        Throw();
+        Run("hit " + points[1]);
+        Assert.Equal(10, bear.CurrentHealth);
+        bear.GetComponent<WeakPointCarrier>().Activate(2, 1);
+        bear.TakeDamage(100, Vector3.zero);
+        Assert.True(bear.IsDead);
+    }
+
+    /// <summary>Chapter 2's third level, its message closed: the bear and the names of its weak points.</summary>
+    private static HealthController PlayWeakPointsLevel(out string[] points)
+    {
+        Start();
+        Unlock(1, 2);
+        Play("Chapter 2", "Level 3");
+        Run("click OK");
+        points = Object.FindObjectsOfType<WeakPoint>().Select(p => p.name).ToArray();
+        return Named("Bear").GetComponent<HealthController>();
     }
 
     [Fact]
@@ -182,6 +206,9 @@ public class MissionTests : WorldTest
         Unlock(1, 1);
         Play("Chapter 2", "Level 2");
         Run("click OK", "wait 2.1");
+        Assert.Contains("text Time Count: 28", Screen());
+        Timer.Instance.StartCountDown(30);
+        Run("wait 2.1");
         Assert.Contains("text Time Count: 28", Screen());
         Run("wait 30");
         Assert.Contains("text Message: fail", Screen());

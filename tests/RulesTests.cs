@@ -69,6 +69,9 @@ public class RulesTests : WorldTest
         audio.PlaySound(key);
         Assert.Equal(2, Object.FindObjectsOfType<AudioSource>().Length);
         Assert.Equal(2, EngineHost.LiveObjects().Count(go => go.GetComponent<AudioSource>() != null));
+
+        audio.PlaySound(new AudioKey(), 1f, 1f, 1f, false);
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.spatialBlend == 1f);
     }
 
     [Fact]
@@ -118,6 +121,7 @@ public class RulesTests : WorldTest
 
         Assert.Same(spear, PrefabPoolingSystem2D.Spawn(prefab, Vector3.zero, Quaternion.identity));
         Assert.True(spear.GetComponent<Weapon>().Rb2D.isKinematic);
+        Assert.Equal("Weapon Near", spear.GetComponentInChildren<SpriteRenderer>().sortingLayerName);
         Assert.Single(Object.FindObjectsOfType<Weapon>());
     }
 

@@ -194,6 +194,9 @@ public class WorldPartsTests : WorldTest
         Assert.True(list.GetPanel("a").button.interactable);
         Assert.False(list.GetPanel("a").lockImage.gameObject.activeSelf);
         Assert.False(list.GetPanel("b").gameObject.activeSelf);
+        list.UpdateSelection(new[] { new SelectableStatus { ID = "b" } });
+        Assert.False(list.GetPanel("a").gameObject.activeSelf);
+        Assert.True(list.GetPanel("b").gameObject.activeSelf);
     }
 
     private static GameObject Child(string name, GameObject parent, params Type[] components)

@@ -36,7 +36,7 @@ namespace TORRORIX.UI
         }
 
         /// <summary>
-        /// A null status only sets the snap target; items beyond status.Length are hidden.
+        /// A null status only sets the snap target; items whose ID no status carries are hidden.
         /// </summary>
         public virtual void UpdateSelection(U[] status, int targetObjectOnEnable = 0)
         {
@@ -47,15 +47,12 @@ namespace TORRORIX.UI
             }
             for (int i = 0; i < instantiatedItems.Length; i++)
             {
+                string id = instantiatedItems[i].GetComponent<IIdentificatorComponent>().ID;
+                instantiatedItems[i].SetActive(Array.Exists(status, x => x.ID == id));
                 if (i < status.Length)
                 {
-                    instantiatedItems[i].SetActive(true);
                     // Items are looked up by ID, so status order need not match item order.
                     this.UpdateItem(status[i]);
-                }
-                else
-                {
-                    instantiatedItems[i].SetActive(false);
                 }
             }
         }
