@@ -157,7 +157,7 @@ public class GameManager : Singleton<GameManager>
 
         firstRun = 1;
         indMode = 1;
-        CurrentMode = "2";
+        chosenMode.mode = "2";
         chosenMode.level = 0;
 
         _state = GameState.Menu;

@@ -71,6 +71,7 @@ public class PlayerController : MonoBehaviour {
 		Moving ();
 		Sighting ();
 		ThrowWeapon ();
+		_throwInput = false;
 
 		UpdateAnimator ();
 	}
@@ -94,7 +95,7 @@ public class PlayerController : MonoBehaviour {
 		_verticalInputDelta = CrossPlatformInputManager.GetDelta("Mouse Y");
 
 		_sightingInput = CrossPlatformInputManager.GetButton("Fire");
-		_throwInput = CrossPlatformInputManager.GetButtonUp("Fire");
+		_throwInput |= CrossPlatformInputManager.GetButtonUp("Fire");
 
 		_movingBack = CrossPlatformInputManager.GetButton("Move Back");
 	}
