@@ -75,6 +75,9 @@ public class AdsManager : Singleton<AdsManager>, IInterstitialAdListener {
 			return;
 		}
 
+		// Restricted from the request on, so a second request during the delay is refused.
+		restricted = true;
+		lastShown = DateTime.Now;
 		StartCoroutine (CR_ShowInterstitial (delay));
 	}
 

@@ -109,7 +109,7 @@ public class HealthController : MonoBehaviour, ICanTakeDamage {
     /// Метод, проверяющий, мертв ли объект
     /// </summary>
     private void Die() {
-        if (_currentHealth<=0 && !_ignoreDeath) {
+        if (_currentHealth<=0 && !_ignoreDeath && !IsDead) {
             IsDead = true;
             Messenger<HealthController>.Broadcast("DIED", this);
         }

@@ -16,9 +16,9 @@ public class Rotate : MonoBehaviour
 	void Update ()
 	{				
 		// Degrees per second; deltaTime scaling keeps the spin rate independent of frame rate.
-		Quaternion rx = Quaternion.AngleAxis(speed.x * Time.deltaTime, transform.right);
-	    Quaternion ry = Quaternion.AngleAxis(speed.y * Time.deltaTime, transform.up);
-		Quaternion rz = Quaternion.AngleAxis(-speed.z * Time.deltaTime, transform.forward);
+		Quaternion rx = Quaternion.AngleAxis(speed.x * Time.deltaTime, Vector3.right);
+	    Quaternion ry = Quaternion.AngleAxis(speed.y * Time.deltaTime, Vector3.up);
+		Quaternion rz = Quaternion.AngleAxis(-speed.z * Time.deltaTime, Vector3.forward);
 		// Composes onto the current rotation, so the spin accumulates.
 		transform.rotation = transform.rotation * rx * ry * rz;
 	}

@@ -7,8 +7,8 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 {
 	public AudioClipSettings hitTargetSound;
 	/// <summary>
-	/// Static and built on first use from the clip of whichever Weapon hits first. It is then
-	/// shared by every Weapon.
+	/// Static and built again whenever a Weapon with another clip hits. It is shared by every
+	/// Weapon with the same clip.
 	/// </summary>
 	static AudioKey hitTargetKey;
 
@@ -127,7 +127,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 			currentDamage = collider.CompareTag("Bot Head") ? initialDamage * headshotMultipiler : initialDamage;
 			_hurt = Damage(collision.contacts[0].point);
 
-			if (hitTargetKey == null)
+			if (hitTargetKey == null || hitTargetKey.clip != hitTargetSound.clip)
 			{
 				hitTargetKey = new AudioKey();
 				hitTargetKey.clip = hitTargetSound.clip;
@@ -138,7 +138,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 		}
 		else
 		{
-			if (hitNonTargetKey == null)
+			if (hitNonTargetKey == null || hitNonTargetKey.clip != hitNonTargetSound.clip)
 			{
 				hitNonTargetKey = new AudioKey();
 				hitNonTargetKey.clip = hitNonTargetSound.clip;
@@ -200,7 +200,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 		// by the edge-to-contact gap.
 		_rb2D.isKinematic = true;
 		transform.SetParent(collision.collider.transform);
-		transform.Translate((Vector3)(collision.contacts[0].point - (Vector2)edge.transform.position));
+		transform.Translate((Vector3)(collision.contacts[0].point - (Vector2)edge.transform.position), Space.World);
 	}
 
 	private void WeakPoint()
