@@ -104,6 +104,9 @@ public class ShopManager : Singleton<ShopManager>
             items[i].purchased = false;
         }
 
+        // The first item stands selected until saved data names another.
+        selected = items[0];
+
         bonuses = new PurchasableItem[shopInfo.bonuses.Length];
 
         for (int i = 0; i < bonuses.Length; i++)

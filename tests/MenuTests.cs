@@ -96,6 +96,19 @@ public class MenuTests : WorldTest
     }
 
     [Fact]
+    public void AFreshGameWhoseDataSelectsNoWeaponShowsTheFirstSelectedThrowsItAndSaves()
+    {
+        ((InitialUserData)Resources.Load("Content/Initial User Data")).weaponInfo[0].selected = false;
+        Start();
+        Run("click Shop");
+        Assert.Contains("button Spear / 10 [selected]", Screen());
+        Run("click Back");
+        PlayTutorialLevel();
+        Assert.StartsWith("Spear", Object.FindObjectOfType<HunterController>().weapon.name);
+        Run("quit");
+    }
+
+    [Fact]
     public void InAppStoreSellsOnlyWhatTheStoreApprovesAndRemovedAdsStayRemoved()
     {
         Start();
