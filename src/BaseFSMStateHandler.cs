@@ -32,14 +32,14 @@ public class BaseFSMStateHandler : MonoBehaviour {
         if (stateClip.clip != null) {
             GenerateAudiokey();
             StopAllCoroutines();
-            Singleton<AudioManager>.Instance.StopSoundClip(audioKey);
+            AudioManager.Instance.StopSoundClip(audioKey);
         }
         
     }
 
     private IEnumerator CR_PlayEnteredSound() {
         yield return new WaitForSeconds(stateClip.delay);
-        Singleton<AudioManager>.Instance.PlaySound(audioKey, stateClip.volume, stateClip.pitch, stateClip.spatialBlend, stateClip.loop);
+        AudioManager.Instance.PlaySound(audioKey, stateClip.volume, stateClip.pitch, stateClip.spatialBlend, stateClip.loop);
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class BotIdleStateHandler : BaseFSMStateHandler
 
     private void Update()
     {
-        GameObject player = Singleton<PlayerManager>.Instance.currentObject;
+        GameObject player = PlayerManager.Instance.currentObject;
         if (player != null && Vector2.SqrMagnitude(transform.position - player.transform.position) < StartChasingDistance * StartChasingDistance)
         {
             StopEnteredSound();

@@ -144,8 +144,8 @@ public class DataManager : Singleton<DataManager>
 
         int score = userData.score;
 
-        Singleton<GameManager>.Instance.UpdateData(gameProgress, currentMode);
-        Singleton<ShopManager>.Instance.UpdateData(weaponInfo, score);
+        GameManager.Instance.UpdateData(gameProgress, currentMode);
+        ShopManager.Instance.UpdateData(weaponInfo, score);
     }
 
     #endregion

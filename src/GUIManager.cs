@@ -655,7 +655,7 @@ public class GUIManager : Singleton<GUIManager>
 
         // Restorable items show a localized store price, which needs the controller's product
         // list. That list is only queried once initialization is confirmed.
-        if (ShopManager.Instance.GetInAppManager.state != global::TORRORIX.InApp.ManagerState.Initialized)
+        if (ShopManager.Instance.GetInAppManager.state != ManagerState.Initialized)
         {
             ModalPanelDetails _dNE = new ModalPanelDetails();
             _dNE.question = string.Format("In-App items have not been initialized! Please, try again later!");

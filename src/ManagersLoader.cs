@@ -17,47 +17,47 @@ public class ManagersLoader : SingletonDestroyable<ManagersLoader>
 
     protected override void Initialize()
     {
-        CheckInstance(Singleton<GameManager>.Instance, gameManagerPrefab);
-        CheckInstance(Singleton<GUIManager>.Instance, GUIControllerPrefab);
-        CheckInstance(Singleton<AdsManager>.Instance, ADsManagerPrefab);
-        CheckInstance(Singleton<BotManager>.Instance, botManagerPrefab);
-        CheckInstance(Singleton<PlayerManager>.Instance, playerManagerPrefab);
-        CheckInstance(Singleton<ShopManager>.Instance, shopManagerPrefab);
-        CheckInstance(Singleton<WeaponManager>.Instance, weaponManagerPrefab);
-        CheckInstance(Singleton<AudioManager>.Instance, audioManagerPrefab);
-        CheckInstance(Singleton<DataManager>.Instance, dataManagerPrefab);
+        CheckInstance(GameManager.Instance, gameManagerPrefab);
+        CheckInstance(GUIManager.Instance, GUIControllerPrefab);
+        CheckInstance(AdsManager.Instance, ADsManagerPrefab);
+        CheckInstance(BotManager.Instance, botManagerPrefab);
+        CheckInstance(PlayerManager.Instance, playerManagerPrefab);
+        CheckInstance(ShopManager.Instance, shopManagerPrefab);
+        CheckInstance(WeaponManager.Instance, weaponManagerPrefab);
+        CheckInstance(AudioManager.Instance, audioManagerPrefab);
+        CheckInstance(DataManager.Instance, dataManagerPrefab);
     }
 
     protected override void OnDestroy()
     {
-        if (Singleton<GUIManager>.Instance != null)
-            Singleton<GUIManager>.Instance.Reset();
+        if (GUIManager.Instance != null)
+            GUIManager.Instance.Reset();
 
         PrefabPoolingSystem2D.Reset();
 
-        if (Singleton<AdsManager>.Instance != null)
-            Singleton<AdsManager>.Instance.Reset();
+        if (AdsManager.Instance != null)
+            AdsManager.Instance.Reset();
 
-        if (Singleton<BotManager>.Instance != null)
-            Singleton<BotManager>.Instance.Reset();
+        if (BotManager.Instance != null)
+            BotManager.Instance.Reset();
 
-        if (Singleton<WeaponManager>.Instance != null)
-            Singleton<WeaponManager>.Instance.Reset();
+        if (WeaponManager.Instance != null)
+            WeaponManager.Instance.Reset();
 
-        if (Singleton<PlayerManager>.Instance != null)
-            Singleton<PlayerManager>.Instance.Reset();
+        if (PlayerManager.Instance != null)
+            PlayerManager.Instance.Reset();
 
-        if (Singleton<GameManager>.Instance != null)
-            Singleton<GameManager>.Instance.Reset();
+        if (GameManager.Instance != null)
+            GameManager.Instance.Reset();
 
-        if (Singleton<ShopManager>.Instance != null)
-            Singleton<ShopManager>.Instance.Reset();
+        if (ShopManager.Instance != null)
+            ShopManager.Instance.Reset();
 
-        if (Singleton<AudioManager>.Instance != null)
-            Singleton<AudioManager>.Instance.Reset();
+        if (AudioManager.Instance != null)
+            AudioManager.Instance.Reset();
 
-        if (Singleton<DataManager>.Instance != null)
-            Singleton<DataManager>.Instance.Reset();
+        if (DataManager.Instance != null)
+            DataManager.Instance.Reset();
 
         base.OnDestroy();
     }

@@ -54,7 +54,7 @@ public class MissionController : SingletonDestroyable<MissionController> {
 		mission.Activate();
 
 		if ((mission.constraints & MissionType.Timer) == MissionType.Timer) {
-			SingletonDestroyable<Timer>.Instance.StartCountDown(mission.timerAmount);
+			Timer.Instance.StartCountDown(mission.timerAmount);
 		}
 		if ((mission.constraints & MissionType.LimitWeapons) == MissionType.LimitWeapons) {
 			wAmount = mission.weaponAmount;
@@ -69,7 +69,7 @@ public class MissionController : SingletonDestroyable<MissionController> {
 		IEnumerable<int> healths = mission.activeSubmissions.Where(submission => submission.target.objective == ObjectiveType.Hit).Select(submission => submission.target.amount);
 		int[] h = healths.ToArray();
 
-		SingletonDestroyable<LevelGenerator>.Instance.Activate(mode.rival.backgroundCameraColor,
+		LevelGenerator.Instance.Activate(mode.rival.backgroundCameraColor,
 			mode.rival.backgroundGameColor);
 
 		PlayerManager.Instance.Activate (0, mission.positionStartPlayer.position,

@@ -134,10 +134,10 @@ public class PlayerController : MonoBehaviour {
 			} 
 			hc.Sight (fireAngle);
 
-			SingletonDestroyable<AimingController>.Instance.Activate();
-			SingletonDestroyable<AimingController>.Instance.Trajectory((Vector2)hc.sight.position, throwingForce, fireAngle, 1.0f, hc.weapon.Rb2D.gravityScale);
+			AimingController.Instance.Activate();
+			AimingController.Instance.Trajectory((Vector2)hc.sight.position, throwingForce, fireAngle, 1.0f, hc.weapon.Rb2D.gravityScale);
 		} else {
-			SingletonDestroyable<AimingController>.Instance.Deactivate();
+			AimingController.Instance.Deactivate();
 		}
 
 	}

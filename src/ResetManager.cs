@@ -8,16 +8,16 @@ public class ResetManager : SingletonDestroyable<ResetManager>
 
     protected override void OnDestroy()
     {
-        Singleton<GUIManager>.Instance.Reset();
+        GUIManager.Instance.Reset();
 
         PrefabPoolingSystem2D.Reset();
 
-        Singleton<AdsManager>.Instance.Reset();
+        AdsManager.Instance.Reset();
 
-        Singleton<BotManager>.Instance.Reset();
-        Singleton<GameManager>.Instance.Reset();
+        BotManager.Instance.Reset();
+        GameManager.Instance.Reset();
 
-        Singleton<WeaponManager>.Instance.Reset();
+        WeaponManager.Instance.Reset();
 
         base.OnDestroy();
     }

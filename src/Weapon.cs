@@ -134,7 +134,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 				hitTargetKey.owner = null;
 			}
 
-			Singleton<AudioManager>.Instance.PlaySound(hitTargetKey, hitTargetSound.volume, hitTargetSound.pitch, hitTargetSound.spatialBlend, hitTargetSound.loop);
+			AudioManager.Instance.PlaySound(hitTargetKey, hitTargetSound.volume, hitTargetSound.pitch, hitTargetSound.spatialBlend, hitTargetSound.loop);
 		}
 		else
 		{
@@ -145,7 +145,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 				hitNonTargetKey.owner = null;
 			}
 
-			Singleton<AudioManager>.Instance.PlaySound(hitNonTargetKey, hitNonTargetSound.volume, hitNonTargetSound.pitch, hitNonTargetSound.spatialBlend, hitNonTargetSound.loop);
+			AudioManager.Instance.PlaySound(hitNonTargetKey, hitNonTargetSound.volume, hitNonTargetSound.pitch, hitNonTargetSound.spatialBlend, hitNonTargetSound.loop);
 
 			// After 2 seconds the deflected weapon moves to the NonInteractable layer, unless it
 			// is despawned first.

@@ -147,7 +147,7 @@ public class WeaponManager : Singleton<WeaponManager>
 
     public void PrespawnSelected(int amount)
     {
-        PrefabPoolingSystem2D.Prespawn(weapons[Singleton<ShopManager>.Instance.selected.data.ID].prefab, amount);
+        PrefabPoolingSystem2D.Prespawn(weapons[ShopManager.Instance.selected.data.ID].prefab, amount);
     }
 
     public void GiveSelected(ICanHandleWeapon weaponTaker)
@@ -185,7 +185,7 @@ public class WeaponManager : Singleton<WeaponManager>
         if (!mapIdWeapon.ContainsKey(id))
             return;
 
-        Singleton<ShopManager>.Instance.Select(id);
+        ShopManager.Instance.Select(id);
     }
 
     private IEnumerator<WaitForSeconds> CR_GiveDelay(ICanHandleWeapon weaponTaker, float secondsDelay)
@@ -195,9 +195,9 @@ public class WeaponManager : Singleton<WeaponManager>
 
         yield return new WaitForSeconds(secondsDelay);
 
-        var weaponObject = PrefabPoolingSystem2D.Spawn(weapons[Singleton<ShopManager>.Instance.selected.data.ID].prefab, weaponTaker.WeaponContainer, Quaternion.AngleAxis(weapons[Singleton<ShopManager>.Instance.selected.data.ID].prefab.GetComponent<Weapon>().InitialThrowingAngle, Vector3.forward));
+        var weaponObject = PrefabPoolingSystem2D.Spawn(weapons[ShopManager.Instance.selected.data.ID].prefab, weaponTaker.WeaponContainer, Quaternion.AngleAxis(weapons[ShopManager.Instance.selected.data.ID].prefab.GetComponent<Weapon>().InitialThrowingAngle, Vector3.forward));
 
-        weaponObject.GetComponent<Weapon>().initialDamage = weapons[Singleton<ShopManager>.Instance.selected.data.ID].damage;
+        weaponObject.GetComponent<Weapon>().initialDamage = weapons[ShopManager.Instance.selected.data.ID].damage;
 
         weaponTaker.CurrentWeapon = weaponObject.GetComponent<Weapon>();
     }
@@ -218,7 +218,7 @@ public class WeaponManager : Singleton<WeaponManager>
         {
             for (int i = flyingWeapons.Count - 1; i >= 0; i--)
             {
-                if (Vector2.SqrMagnitude(Singleton<PlayerManager>.Instance.currentObject.transform.position - flyingWeapons[i].transform.position) > despawnRadiusSqr)
+                if (Vector2.SqrMagnitude(PlayerManager.Instance.currentObject.transform.position - flyingWeapons[i].transform.position) > despawnRadiusSqr)
                 {
                     PrefabPoolingSystem2D.Despawn(flyingWeapons[i].gameObject);
                     flyingWeapons.Remove(flyingWeapons[i]);
@@ -227,7 +227,7 @@ public class WeaponManager : Singleton<WeaponManager>
 
             for (int i = collidedWeapons.Count - 1; i >= 0; i--)
             {
-                if (Vector2.SqrMagnitude(Singleton<PlayerManager>.Instance.currentObject.transform.position - collidedWeapons[i].transform.position) > despawnRadiusSqr)
+                if (Vector2.SqrMagnitude(PlayerManager.Instance.currentObject.transform.position - collidedWeapons[i].transform.position) > despawnRadiusSqr)
                 {
                     PrefabPoolingSystem2D.Despawn(collidedWeapons[i].gameObject);
                     collidedWeapons.Remove(collidedWeapons[i]);

@@ -30,7 +30,7 @@ namespace TORRORIX.UI {
         }
 
         public void OnClickButtonEvents() {
-            Singleton<AudioManager>.Instance.PlaySound(audioKey, buttonClip.volume, buttonClip.pitch, buttonClip.spatialBlend, buttonClip.loop);
+            AudioManager.Instance.PlaySound(audioKey, buttonClip.volume, buttonClip.pitch, buttonClip.spatialBlend, buttonClip.loop);
         }
 
     }

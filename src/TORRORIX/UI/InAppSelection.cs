@@ -21,7 +21,7 @@ namespace TORRORIX.UI
             {
                 return;
             }
-            if (Singleton<ShopManager>.Instance.GetInAppManager.state != ManagerState.Initialized)
+            if (ShopManager.Instance.GetInAppManager.state != ManagerState.Initialized)
             {
                 if (onDataNotInitialized != null)
                     this.onDataNotInitialized();
