@@ -40,7 +40,7 @@ public class AimingController : SingletonDestroyable<AimingController> {
         trajectoryPoints = new Transform[numberTrajectoryPoints];
 
         for (int i = 0; i < trajectoryPoints.Length; i++) {
-            GameObject go = Instantiate(pointPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(pointPrefab, Vector3.zero, Quaternion.identity);
             trajectoryPoints[i] = go.transform;
             trajectoryPoints[i].SetParent(transform);
         }

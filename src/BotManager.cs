@@ -87,7 +87,7 @@ public class BotManager : Singleton<BotManager>
     public void Activate(GameObject prefab, Vector3 startPos, Quaternion startRot, float scale, int maxHealth,
                           int weakPoints, float weakpointScale, Sprite avatar, float startChasingDistance)
     {
-        var rival = Instantiate(prefab, startPos, startRot) as GameObject;
+        var rival = Instantiate(prefab, startPos, startRot);
         rival.transform.localScale = scale * Vector3.one;
         rival.SetActive(true);
 

@@ -85,7 +85,7 @@ public class DataManager : Singleton<DataManager>
     {
         try
         {
-            Dictionary<string, object> dictData = new Dictionary<string, object>();
+            Dictionary<string, object> dictData;
 
             string filePath = System.IO.Path.Combine(Application.persistentDataPath, fileNameForSavings);
 

@@ -251,8 +251,8 @@ public class GUIManager : Singleton<GUIManager>
 
         // Get the largest amount of levels for every game mode
         int[] _numberOfLevels = _initialUserData.gameProgress
-                .Select(modeData => modeData.levels.Length).Cast<int>().ToArray();
-        int _maxLevelAmount = (int)_numberOfLevels.Max();
+                .Select(modeData => modeData.levels.Length).ToArray();
+        int _maxLevelAmount = _numberOfLevels.Max();
 
         // Level generation
         LevelUIData[] _levelData = new LevelUIData[_maxLevelAmount];

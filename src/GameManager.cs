@@ -97,8 +97,7 @@ public class GameManager : Singleton<GameManager>
         get
         {
             var levels = System.Array.Find(gameProgress, x => x.ID == chosenMode.mode).levels;
-            bool isTrue = true;
-            int levelInd = System.Array.FindIndex(levels, x => x.locked == isTrue);
+            int levelInd = System.Array.FindIndex(levels, x => x.locked);
             levelInd = levelInd == -1 ? levels.Length : levelInd;
 
             return levelInd;
@@ -133,9 +132,7 @@ public class GameManager : Singleton<GameManager>
     {
         get
         {
-            ModeData mode = new ModeData();
-            mode = System.Array.Find(gameProgress, x => x.ID == chosenMode.mode);
-            return mode;
+            return System.Array.Find(gameProgress, x => x.ID == chosenMode.mode);
         }
     }
     #endregion

@@ -116,7 +116,6 @@ public class MovingObject : MonoBehaviour {
             return;
         }
 
-        Vector2 nextMove = position + new Vector2(deltaMoveX, deltaMoveY);
         rb2D.MovePosition(position + new Vector2(deltaMoveX, deltaMoveY));
 
     }

@@ -125,7 +125,7 @@ public class PlayerController : MonoBehaviour {
 			if (_canBeThrown) {
 				// The zone needs both axes negative, so Atan2 falls in (-180, -90); adding 180
 				// gives (0, 90). Example: (-1, -1) gives -135 + 180 = 45.
-				fireAngle = Mathf.Atan2 (_verticalInput, _horizontalInput) * 57.29578f;  // 57.29578f converts radians to degrees
+				fireAngle = Mathf.Atan2 (_verticalInput, _horizontalInput) * Mathf.Rad2Deg;
 				fireAngle += 180.0f;
 				// Force rises as the pointer moves left or down this frame. Example: basic 10,
 				// deltas -0.3 and -0.2 give 10 * 1.5 = 15, clamped to [10, 20].
@@ -135,7 +135,7 @@ public class PlayerController : MonoBehaviour {
 			hc.Sight (fireAngle);
 
 			AimingController.Instance.Activate();
-			AimingController.Instance.Trajectory((Vector2)hc.sight.position, throwingForce, fireAngle, 1.0f, hc.weapon.Rb2D.gravityScale);
+			AimingController.Instance.Trajectory(hc.sight.position, throwingForce, fireAngle, 1.0f, hc.weapon.Rb2D.gravityScale);
 		} else {
 			AimingController.Instance.Deactivate();
 		}

@@ -47,7 +47,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
         index = Mathf.Clamp(index, 0, prefabs.Length - 1);
 
-        currentObject = (GameObject)Instantiate(prefabs[index], startPos, startRot);
+        currentObject = Instantiate(prefabs[index], startPos, startRot);
 
         currentObject.SetActive(true);
 

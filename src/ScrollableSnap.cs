@@ -81,10 +81,9 @@ public class ScrollableSnap : MonoBehaviour
 
     void MoveToNearest()
     {
-        float speed = speedMov;
         // Frame-rate dependent easing; each frame moves a fraction deltaTime*speed of the
         // remaining gap, so it approaches but never exactly reaches the target.
-        float xAxis = Mathf.Lerp(transformRectThis.anchoredPosition.x, -(objects[nearestButton].anchoredPosition.x) + offset, Time.deltaTime * speed);
+        float xAxis = Mathf.Lerp(transformRectThis.anchoredPosition.x, -(objects[nearestButton].anchoredPosition.x) + offset, Time.deltaTime * speedMov);
         transformRectThis.anchoredPosition = new Vector2(xAxis, 0);
     }
 

@@ -29,7 +29,7 @@ public class ShopManager : Singleton<ShopManager>
                 uiStatuses[i] = new ShopUIStatus();
                 uiStatuses[i].ID = items[i].data.ID;
                 uiStatuses[i].locked = !items[i].purchased;
-                uiStatuses[i].selected = (uiStatuses[i].ID == selected.data.ID) ? true : false;
+                uiStatuses[i].selected = uiStatuses[i].ID == selected.data.ID;
             }
 
             return uiStatuses;
@@ -47,7 +47,7 @@ public class ShopManager : Singleton<ShopManager>
                 itemsData[i] = new SavePurchasableItem();
                 itemsData[i].ID = items[i].data.ID;
                 itemsData[i].purchased = items[i].purchased;
-                itemsData[i].selected = (itemsData[i].ID == selected.data.ID) ? true : false;
+                itemsData[i].selected = itemsData[i].ID == selected.data.ID;
             }
 
             return itemsData;
@@ -124,9 +124,7 @@ public class ShopManager : Singleton<ShopManager>
 
     public PurchasableItem GetItem(string itemID)
     {
-        var target = System.Array.Find(items, x => x.data.ID == itemID);
-
-        return target;
+        return System.Array.Find(items, x => x.data.ID == itemID);
     }
 
     public void Purchase(string itemID)

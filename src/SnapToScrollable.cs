@@ -99,11 +99,9 @@ public class SnapToScrollable : MonoBehaviour
 
     void MoveToNearest()
     {
-        float showAnimation = speedMov;
-
         // Each frame closes a deltaTime * speedMov share of the gap. At 60 fps with speedMov 10,
         // that is about a sixth. y is always forced to 0.
-        float newX = Mathf.Lerp(transformRectThis.anchoredPosition.x, -objects[nearestButton].anchoredPosition.x + offset, Time.deltaTime * showAnimation);
+        float newX = Mathf.Lerp(transformRectThis.anchoredPosition.x, -objects[nearestButton].anchoredPosition.x + offset, Time.deltaTime * speedMov);
         transformRectThis.anchoredPosition = new Vector2(newX, 0);
     }
 

@@ -59,8 +59,6 @@ public class Timer : SingletonDestroyable<Timer> {
 	}
 
 	public static TimeSpan ConvertToSpan(float seconds) {
-		TimeSpan span = TimeSpan.FromSeconds (seconds);
-
-		return span;
+		return TimeSpan.FromSeconds (seconds);
 	}
 }

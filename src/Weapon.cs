@@ -200,7 +200,7 @@ public class Weapon : MonoBehaviour, IPoolableComponent
 		// by the edge-to-contact gap.
 		_rb2D.isKinematic = true;
 		transform.SetParent(collision.collider.transform);
-		transform.Translate((Vector3)(collision.contacts[0].point - (Vector2)edge.transform.position), Space.World);
+		transform.Translate(collision.contacts[0].point - (Vector2)edge.transform.position, Space.World);
 	}
 
 	private void WeakPoint()
