@@ -162,7 +162,7 @@ public class AudioManager : Singleton<AudioManager>
     /// so the slider feels closer to linear: 0.5 gives about -12.7 dB, 0.1 about -35 dB, 0 gives
     /// -80 dB.
     /// </summary>
-    void SetVolume(float volume, string audioMixerGroup)
+    void SetVolume(float volume, string exposedParameter)
     {
         // Inputs outside 0..1 produce values outside this range, and a negative input produces
         // NaN.
@@ -171,9 +171,7 @@ public class AudioManager : Singleton<AudioManager>
 
         float mixervolume = (min + Mathf.Pow(volume, 0.25f) * (max - min));
 
-        // The second argument is an exposed parameter name, not a group path, despite the
-        // parameter's name.
-        mainAudioMixer.SetFloat(audioMixerGroup, mixervolume);
+        mainAudioMixer.SetFloat(exposedParameter, mixervolume);
     }
 
     #endregion
@@ -309,11 +307,11 @@ public class AudioManager : Singleton<AudioManager>
     /// </summary>
     public void PauseMusicAll()
     {
-        AudioKey[] soundClipKeys = mapMusicClipData.Keys.ToArray<AudioKey>();
+        AudioKey[] musicClipKeys = mapMusicClipData.Keys.ToArray<AudioKey>();
 
-        for (int i = 0; i < soundClipKeys.Length; i++)
+        for (int i = 0; i < musicClipKeys.Length; i++)
         {
-            PauseMusicClip(soundClipKeys[i]);
+            PauseMusicClip(musicClipKeys[i]);
         }
     }
 

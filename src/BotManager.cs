@@ -101,11 +101,11 @@ public class BotManager : Singleton<BotManager>
         rivalComponents.weakPointCarrier = rival.GetComponent<WeakPointCarrier>();
         rivalComponents.weakPointCarrier.Activate(weakPoints, weakpointScale);
 
-        var st = rival.GetComponent<BotIdleStateHandler>();
-        st.StartChasingDistance = startChasingDistance;
+        var idleHandler = rival.GetComponent<BotIdleStateHandler>();
+        idleHandler.StartChasingDistance = startChasingDistance;
 
-        var st1 = rival.GetComponent<BotChasingStateHandler>();
-        st1.StartChasingDistance = startChasingDistance;
+        var chasingHandler = rival.GetComponent<BotChasingStateHandler>();
+        chasingHandler.StartChasingDistance = startChasingDistance;
 
         // Add throws if the same GameObject is tracked twice. Instantiate always gives a new
         // object, so that cannot happen here.

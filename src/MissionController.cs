@@ -47,8 +47,7 @@ public class MissionController : SingletonDestroyable<MissionController> {
 		mode = modes[modeNumber - 2];
 		mission = mode.missions[GameManager.Instance.chosenMode.level];
 
-		// wep amount
-		int wAmount = 0;
+		int weaponAmount = 0;
 
 		AddListener (mission);
 		mission.Activate();
@@ -57,17 +56,17 @@ public class MissionController : SingletonDestroyable<MissionController> {
 			Timer.Instance.StartCountDown(mission.timerAmount);
 		}
 		if ((mission.constraints & MissionType.LimitWeapons) == MissionType.LimitWeapons) {
-			wAmount = mission.weaponAmount;
+			weaponAmount = mission.weaponAmount;
 		}
 
 		WeaponManager.Instance.PrespawnSelected(50);
-		// wAmount stays 0 unless the mission has the LimitWeapons flag.
-		WeaponManager.Instance.SetWeapon(wAmount);
+		// weaponAmount stays 0 unless the mission has the LimitWeapons flag.
+		WeaponManager.Instance.SetWeapon(weaponAmount);
 
 		// Only Hit-objective submissions count here, and only the first one's amount is used, both
 		// for the bot and for the message.
 		IEnumerable<int> healths = mission.activeSubmissions.Where(submission => submission.target.objective == ObjectiveType.Hit).Select(submission => submission.target.amount);
-		int[] h = healths.ToArray();
+		int[] hitAmounts = healths.ToArray();
 
 		LevelGenerator.Instance.Activate(mode.rival.backgroundCameraColor,
 			mode.rival.backgroundGameColor);
@@ -78,7 +77,7 @@ public class MissionController : SingletonDestroyable<MissionController> {
 		// The bot's scale argument is the ratio initialScale / scale; the BotInfo defaults give
 		// 5.0 / 1.0 = 5.
 		BotManager.Instance.Activate(mode.rival.prefab, mission.positionStartBot.position,
-			mission.positionStartBot.rotation, mission.bot.scale, mission.bot.maxHealth, healths.Any() ? h[0] : 0,
+			mission.positionStartBot.rotation, mission.bot.scale, mission.bot.maxHealth, healths.Any() ? hitAmounts[0] : 0,
 			mission.bot.initialScale / mission.bot.scale, mode.rival.avatar, mission.bot.startChasingDistance);
 
 		WeaponManager.Instance.GiveSelected(PlayerManager.Instance.currentObject.GetComponent<HunterController>());
@@ -94,7 +93,7 @@ public class MissionController : SingletonDestroyable<MissionController> {
 		if (healths.Any()) {
 			GameManager.Instance.Pause();
 			GUIManager.Instance.ShowMissionMessage("You should hit all weak points",
-				String.Format("x{0}", h[0].ToString()), false, false, true);
+				String.Format("x{0}", hitAmounts[0].ToString()), false, false, true);
 		}
 		else if ((mission.constraints & MissionType.Timer) == MissionType.Timer) {
 			if ((mission.constraints & MissionType.LimitWeapons) == MissionType.LimitWeapons) {

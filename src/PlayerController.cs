@@ -12,7 +12,7 @@ public class PlayerController : MonoBehaviour {
 	public float throwingForceBasic;
 	public float initialMovingSpeed;
 
-	HunterController hc;
+	HunterController hunter;
 	MovingObject movingController;
 	Animator animator;
 
@@ -39,14 +39,14 @@ public class PlayerController : MonoBehaviour {
 		animator = GetComponent<Animator> ();	
 		movingController = GetComponent<MovingObject>();
 
-		hc = GetComponent<HunterController> ();
+		hunter = GetComponent<HunterController> ();
 	}
 
 	void Start () {
 		fireAngle = fireAngleBasic;
 		throwingForce = throwingForceBasic;
 
-		hc.Sight (fireAngle);
+		hunter.Sight (fireAngle);
 	}
 
 	void OnGUI () {
@@ -101,7 +101,7 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	void ThrowWeapon () {
-		if (_throwInput && hc.weapon != null) {
+		if (_throwInput && hunter.weapon != null) {
 			sightingState = false;
 			if (_canBeThrown) {
 				// View fire value
@@ -109,7 +109,7 @@ public class PlayerController : MonoBehaviour {
 				angle = fireAngle;
 
 				_throwWeapon = true;
-				hc.ThrowWeapon (throwingForce);
+				hunter.ThrowWeapon (throwingForce);
 			} else { 
 				// Releasing outside the throw zone resets the angle and force to their basic
 				// values.
@@ -120,7 +120,7 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	void Sighting () {
-		if (_sightingInput && hc.weapon != null) {
+		if (_sightingInput && hunter.weapon != null) {
 			sightingState = true;
 			if (_canBeThrown) {
 				// The zone needs both axes negative, so Atan2 falls in (-180, -90); adding 180
@@ -132,10 +132,10 @@ public class PlayerController : MonoBehaviour {
 				throwingForce = throwingForceBasic * (1 + (-_verticalInputDelta) -_horizontalInputDelta);
 				throwingForce = Mathf.Clamp (throwingForce, throwingForceBasic, 2.0f * throwingForceBasic);
 			} 
-			hc.Sight (fireAngle);
+			hunter.Sight (fireAngle);
 
 			AimingController.Instance.Activate();
-			AimingController.Instance.Trajectory(hc.sight.position, throwingForce, fireAngle, 1.0f, hc.weapon.Rb2D.gravityScale);
+			AimingController.Instance.Trajectory(hunter.sight.position, throwingForce, fireAngle, 1.0f, hunter.weapon.Rb2D.gravityScale);
 		} else {
 			AimingController.Instance.Deactivate();
 		}

@@ -18,11 +18,11 @@ public class ScreenUI
         Enable(false);
     }
 
-    void Enable(bool param)
+    void Enable(bool active)
     {
         for (int i = 0; i < elements.Length; i++)
         {
-            elements[i].SetActive(param);
+            elements[i].SetActive(active);
         }
     }
 }
@@ -31,7 +31,7 @@ public class ScreenUI
 public class ScreenOrderSystem
 {
     /// <summary>
-    /// The methods shown never set this field.
+    /// The methods here never set this field.
     /// </summary>
     public int currentScreen;
     public ScreenUI[] screens;

@@ -123,10 +123,10 @@ public class SnapToScrollable : MonoBehaviour
         float objectWidth = objects[0].sizeDelta.x;
         float distanceBetween = Mathf.Abs(objects[0].anchoredPosition.x - objects[1].anchoredPosition.x) - objectWidth;
         float objectsOutsideHalf = Mathf.Abs(objects[0].anchoredPosition.x - objectWidth / 2);
-        float wightSreen = transform.root.GetComponent<CanvasScaler>().referenceResolution.x;
+        float screenWidth = transform.root.GetComponent<CanvasScaler>().referenceResolution.x;
         // Example: width 200, x at 150 and 400, reference width 1080. That gives (1080 - 100 + 50)
         // / 250 = 4.12, truncated to 4. The root needs a CanvasScaler.
-        return (int)((wightSreen - objectsOutsideHalf * 2 + distanceBetween) / (distanceBetween + objectWidth));
+        return (int)((screenWidth - objectsOutsideHalf * 2 + distanceBetween) / (distanceBetween + objectWidth));
     }
 
     public void StartDragging()

@@ -52,8 +52,8 @@ public class MenuTests : WorldTest
         Assert.Contains("button Level 1", Screen());
 
         GUIManager.Instance.storySelection.UpdateSelection(new[] { new TORRORIX.UI.StoryUIStatus { ID = "3" } });
-        Assert.False(GUIManager.Instance.storySelection.GetComponent("1").gameObject.activeSelf);
-        Assert.True(GUIManager.Instance.storySelection.GetComponent("3").gameObject.activeSelf);
+        Assert.False(GUIManager.Instance.storySelection.GetPanel("1").gameObject.activeSelf);
+        Assert.True(GUIManager.Instance.storySelection.GetPanel("3").gameObject.activeSelf);
     }
 
     [Fact]

@@ -112,7 +112,7 @@ namespace TORRORIX.InApp
             return PurchaseProcessingResult.Complete;
         }
 
-        public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+        public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
         {
         }
 

@@ -13,7 +13,7 @@ namespace TORRORIX.UI {
 
 		public void Initialize(CreditsUIData data, Button.ButtonClickedEvent authorityAction, Button.ButtonClickedEvent licenceAction) {
 			// The GameObject must have a ButtonClickEvents component.
-			ButtonClickEvents bce = GetComponent<ButtonClickEvents>();
+			ButtonClickEvents clickEvents = GetComponent<ButtonClickEvents>();
 			// authority text
 			authorityText.text = data.authority;
 			authorityText.color = data.textColor;
@@ -23,7 +23,7 @@ namespace TORRORIX.UI {
 			// The caller's event object replaces the button's, so the next line adds the click
 			// handler to that passed object.
 			authorityButton.onClick = authorityAction;
-			authorityButton.onClick.AddListener(bce.OnClickButtonEvents);
+			authorityButton.onClick.AddListener(clickEvents.OnClickButtonEvents);
 			authorityButton.gameObject.SetActive(true);
 
 			// subtext text
@@ -33,7 +33,7 @@ namespace TORRORIX.UI {
 			// associated text
 			licenseButton.onClick.RemoveAllListeners();
 			licenseButton.onClick = licenceAction;
-			licenseButton.onClick.AddListener(bce.OnClickButtonEvents);
+			licenseButton.onClick.AddListener(clickEvents.OnClickButtonEvents);
 			licenseButton.gameObject.SetActive(true);
 		}
 

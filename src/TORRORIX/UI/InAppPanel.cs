@@ -43,7 +43,7 @@ namespace TORRORIX.UI
             this.cost.color = data.costColor;
             this.costBackground.sprite = data.costIcon;
             this.costBackground.color = data.costColor;
-            // ID is what ScrollableSelection.GetComponent matches status entries against.
+            // ID is what ScrollableSelection.GetPanel matches status entries against.
             this.ID = data.ID;
 
             gameObject.SetActive(true);

@@ -59,11 +59,11 @@ namespace TORRORIX.UI
 
         protected void UpdateItem(U status)
         {
-            IInteractablePanel<T, U> panel = GetComponent(status.ID) as IInteractablePanel<T, U>;
+            IInteractablePanel<T, U> panel = GetPanel(status.ID) as IInteractablePanel<T, U>;
             panel.UpdatePanel(status);
         }
 
-        public Component GetComponent(string ID)
+        public Component GetPanel(string ID)
         {
             IIdentificatorComponent[] components = new IIdentificatorComponent[instantiatedItems.Length];
             for (int i = 0; i < instantiatedItems.Length; i++)
