@@ -128,7 +128,7 @@ public class AudioManager : Singleton<AudioManager>
         volumeSound = 1f;
     }
 
-    #region Pause
+    #region Mixer Volume
     /// <summary>
     /// Keeps the field in step with the mixer so VolumeMusic reads the same value that DataManager
     /// saves.
