@@ -134,8 +134,7 @@ public class AIMovingController : MonoBehaviour {
 
     public void ChangeState() {
         // The int range excludes 4, so only enum values 0 to 3 are chosen.
-        int i = Random.Range(0, 4);
-        currentState = (AIState)i;
+        currentState = (AIState)Random.Range(0, 4);
     }
 
 }

@@ -108,15 +108,13 @@ public class GameManager : Singleton<GameManager>
     {
         get
         {
-            var modes = gameProgress;
-
-            var modesInfo = new TORRORIX.UI.StoryUIStatus[modes.Length];
+            var modesInfo = new TORRORIX.UI.StoryUIStatus[gameProgress.Length];
 
             for (int i = 0; i < modesInfo.Length; i++)
             {
                 modesInfo[i] = new TORRORIX.UI.StoryUIStatus();
-                modesInfo[i].ID = modes[i].ID;
-                modesInfo[i].locked = modes[i].locked;
+                modesInfo[i].ID = gameProgress[i].ID;
+                modesInfo[i].locked = gameProgress[i].locked;
             }
 
             return modesInfo;

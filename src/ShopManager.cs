@@ -137,8 +137,7 @@ public class ShopManager : Singleton<ShopManager>
 
     public void Select(string itemID)
     {
-        var target = GetItem(itemID);
-        Select(target);
+        Select(GetItem(itemID));
     }
 
     public void Select(PurchasableItem item)
